@@ -820,7 +820,7 @@ public class UI_Controller : MonoBehaviour
         m_BlocksScroll[m_OldBlockType].SetActive(false);
         m_BlocksScroll[_ID].SetActive(true);
         m_BlockTypeButtons[_ID].image.color = Color.green;
-        m_BlockTypeButtons[m_OldBlockType].image.sprite = m_BtnClicked;
+        m_BlockTypeButtons[_ID].image.sprite = m_BtnClicked;
         // Tracks the open tab, which Purchase and the scroll buttons read.
         m_OldBlockType = _ID;
         AdvertisingSystem.ADShowCpVideoAd();
