@@ -248,11 +248,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public string state;
-        public void Play(string stateName)
-        {
-            state = stateName;
-        }
+        // No animation runs on the stand-in.
+        public void Play(string stateName) { }
     }
 
     public class AudioSource : Behaviour
