@@ -280,9 +280,8 @@ namespace UnityEngine
         // Awake on every behaviour of the scene, then Start on each.
         public static void Run()
         {
-            List<MonoBehaviour> behaviours = Objects.SelectMany(o => o.Components).OfType<MonoBehaviour>().ToList();
-            behaviours.ForEach(b => Call(b, "Awake"));
-            behaviours.ForEach(b => Call(b, "Start"));
+            Send("Awake");
+            Send("Start");
         }
 
         // Drops the scene's objects and all that is pending, as loading another scene does.
@@ -301,7 +300,7 @@ namespace UnityEngine
             }
         }
 
-        public static void Call(MonoBehaviour behaviour, string methodName, params object[] args)
+        internal static void Call(MonoBehaviour behaviour, string methodName, params object[] args)
         {
             MethodInfo method = behaviour.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (method != null)
