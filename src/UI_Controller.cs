@@ -776,7 +776,7 @@ public class UI_Controller : MonoBehaviour
         m_MainmenuGiftTimer.text = Math.Ceiling(dif.TotalMinutes) + " Min";
         yield return new WaitForSeconds(1f);
         // Reschedules itself once per second instead of looping. It stops only when the available
-        // time has passed.
+        // time has passed or the app pauses.
         StartCoroutine(UpdateGiftTimer());
     }
     /*when you player rereive coins*/
@@ -793,7 +793,8 @@ public class UI_Controller : MonoBehaviour
     {
         if (pauseStatus)
         {
-            StopCoroutine(UpdateGiftTimer());
+            // Each tick starts the timer anew, so only stopping all of them halts the chain.
+            StopAllCoroutines();
         }
         else
         {

@@ -226,7 +226,7 @@ namespace UnityEngine
 
         public void CancelInvoke(string methodName)
         {
-            EngineLoop.Cancel(this, methodName);
+            EngineLoop.Cancel(this, key => key.Equals(methodName));
         }
 
         // Runs the routine to its first yield at once; it resumes when its WaitForSeconds is over.
@@ -239,10 +239,10 @@ namespace UnityEngine
             }
         }
 
-        // Stops only the very enumerator that it is given, as Unity does.
-        public void StopCoroutine(IEnumerator routine)
+        // Stops every coroutine of this behaviour, as Unity does; its Invokes stay.
+        public void StopAllCoroutines()
         {
-            EngineLoop.Cancel(this, routine);
+            EngineLoop.Cancel(this, key => key is IEnumerator);
         }
     }
 
@@ -314,9 +314,9 @@ namespace UnityEngine
             m_Pending.Add(new Pending { owner = owner, key = key, due = Time.time + delay, run = run });
         }
 
-        internal static void Cancel(MonoBehaviour owner, object key)
+        internal static void Cancel(MonoBehaviour owner, Predicate<object> match)
         {
-            m_Pending.RemoveAll(p => p.owner == owner && p.key.Equals(key));
+            m_Pending.RemoveAll(p => p.owner == owner && match(p.key));
         }
 
         // Lets game time run for the given seconds, running what falls due in order of time.
