@@ -202,8 +202,8 @@ public class UI_Controller : MonoBehaviour
             Transform charactersScroll = scrollView[2].transform.Find("ScrollableList");
             // Finds the button by the saved id, so every saved id needs a matching
             // "Btn_Character_" button in this list.
-            GameObject defaultBtn_Character = charactersScroll.Find("Btn_Character_" + buttonIndex).gameObject;
-            SetCharacter(defaultBtn_Character, (ushort)buttonIndex);
+            GameObject btn_Character = charactersScroll.Find("Btn_Character_" + buttonIndex).gameObject;
+            SetCharacter(btn_Character, (ushort)buttonIndex);
         }
     }
     #endregion
