@@ -897,8 +897,8 @@ public class UI_Controller : MonoBehaviour
         foreach (string item in boughtCharactersIDs)
         {
             int id = -1;
-            // Same format as the block list. Entries that are empty or not numbers leave id at -1
-            // or 0 and are skipped.
+            // Same format as the block list. Entries that are empty or not numbers leave id at 0
+            // and are skipped.
             Int32.TryParse(item, out id);
             if (id > 0)
             {
